@@ -243,7 +243,7 @@ namespace ChameleonBAG
         /// <summary>
         /// Given an input value, returns the RBW that is programmed for that range
         /// </summary>
-        private ushort Samples_To_ResBW(int value)
+        internal static ushort Samples_To_ResBW(int value)
         {
             switch (value)
             {
