@@ -53,6 +53,8 @@ namespace ChameleonBAG
 			// BAG is static, so the selection is copied into it before any record is decoded.
 			BAG.Delimiter = Delimiter;
 			BAG.SelectionKey = SelectionKey;
+			// No noise reading has come yet, so SNR prints N/A until one does.
+			BAG.InitializeNoiseData();
 
 			TotalBytes = input.Length;
 
