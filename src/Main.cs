@@ -124,6 +124,16 @@ namespace ChameleonBAG
 		}
 
 		/// <summary>
+		/// Handles the CANCEL button: stops a running conversion, which the timer then reports
+		/// as aborted.
+		/// </summary>
+		private void button1_Click(object sender, EventArgs e)
+		{
+			if (Converting)
+				p.Cancel();
+		}
+
+		/// <summary>
 		/// Polls the running conversion, updating the progress display and
 		/// reporting when the conversion has finished or been aborted.
 		/// </summary>
@@ -442,6 +452,7 @@ namespace ChameleonBAG
             this.button1.TabIndex = 14;
             this.button1.Text = "CANCEL";
             this.button1.UseVisualStyleBackColor = true;
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // pbpProgress
             // 
