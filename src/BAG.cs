@@ -129,8 +129,8 @@ namespace ChameleonBAG
 				case rspPacketData:
 					if( ( SelectionKey & SK_PACKET) > 0 )
 					{
-						StorePacketData( data, bytes );
-						DataType = SK_PACKET;
+						if( StorePacketData( data, bytes ) >= 0 )
+							DataType = SK_PACKET;
 					}
 					break;
 				case rspSpectrumData:
@@ -153,11 +153,11 @@ namespace ChameleonBAG
 					if( ( SelectionKey & SK_SINGLE ) > 0 ||
 						( SelectionKey & SK_SINGLE_MP ) > 0 )
 					{
-						StoreSingleMacData( data, bytes );
 						// Both single-station views share one record type, so SK_SINGLE is
 						// returned for either; CreateOutputString then tests each selection bit on
 						// its own.
-						DataType = SK_SINGLE;
+						if( StoreSingleMacData( data, bytes ) >= 0 )
+							DataType = SK_SINGLE;
 					}
 					break;
 				case rspSNRData:
@@ -526,7 +526,7 @@ namespace ChameleonBAG
 						"\"" + SingleMAC.strManufacturer + "\"" + Delimiter +
 						SingleMAC.rssi.ToString() + Delimiter +
 						SingleMAC.Wep + Delimiter +
-						ThisMAC.Ap;
+						SingleMAC.ess;
 			}
 			if( ( SelectionKey & SK_SINGLE_MP ) > 0 && data_type == SK_SINGLE )
 			{

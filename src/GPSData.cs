@@ -137,8 +137,7 @@ namespace ChameleonBAG
                 offset++;
                 TrkSats = data[offset];
                 offset++;
-                // Read in host (little-endian) order, unlike the neighbouring fields.
-                Dop = BitConverter.ToUInt16(data, offset);
+                Dop = FlipUInt16(data, offset);
                 offset += 2;
                 offset += 4;	//Snr
                 Status = FlipUInt16(data, offset);

@@ -59,8 +59,8 @@ namespace ChameleonBAG
 				} // management frame (type 0)
 				if   ( ( fc & 0x4000 ) != 0 ) Wep = true;
 				else                          Wep = false;
-				to_ds   = (byte)( fc & 0x100 );
-				from_ds = (byte)( fc & 0x200 );
+				to_ds   = (byte)( ( fc & 0x100 ) >> 8 );
+				from_ds = (byte)( ( fc & 0x200 ) >> 9 );
 
 			} // set
 		} // packet type declarations
