@@ -55,6 +55,7 @@ namespace ChameleonBAG
                 }
 
             } while (match == false && LowIndex >= HighIndex);
+            dbfile.Close();
 
 
             if (match == false)

@@ -135,12 +135,18 @@ namespace ChameleonBAG
 		public SingleMacData(SingleMacData mi)
 		{
 			channel = mi.channel;
-			strAddress = mi.strAddress;
+			mi.strAddress.CopyTo( strAddress, 0 );
 			rssi = mi.rssi;
 			strManufacturer = mi.strManufacturer;
 			strSSID = mi.strSSID;
+			rate = mi.rate;
+			// The setters also set ess, ibss, packet_type and Wep; type and typestr are copied
+			// after them, since they may differ from what the capabilities give.
+			capabilities = mi.capabilities;
+			frame_control = mi.frame_control;
 			type = mi.type;
-			mac = mi.mac;
+			typestr = mi.typestr;
+			mi.mac.CopyTo( mac, 0 );
 			PeakPos = mi.PeakPos;
 			
 			// Each sample gets a new Complex, so later changes to this copy's multipath samples
