@@ -38,7 +38,15 @@ namespace ChameleonBAG
 			// file is overwritten.
 			input = new FileStream(InFile, FileMode.Open, FileAccess.Read);
             reader = new BinaryReader( input );
-            output = new FileStream( OutFile, FileMode.Create, FileAccess.Write);
+            try
+            {
+                output = new FileStream( OutFile, FileMode.Create, FileAccess.Write);
+            }
+            catch
+            {
+                reader.Close();
+                throw;
+            }
             writer = new StreamWriter( output );
 			BytesRead = 0;
             Completed = false;
@@ -65,7 +73,8 @@ namespace ChameleonBAG
             }
 
 			// Each record is a one-byte id, a two-byte little-endian length, then length bytes.
-			// Reading past the end throws, which is how the loop ends normally.
+			// Reading past the end throws, which is how the loop ends normally; any other error
+			// before the last record ends it as aborted.
 			while( !ShuttingDown )
 			{
 				try
@@ -75,14 +84,20 @@ namespace ChameleonBAG
                     length = reader.ReadUInt16();
                     BytesRead += 2;
                     buffer = reader.ReadBytes((int)length);
+                    length = (uint)buffer.Length;
                     BytesRead += length;
                     if (BAG.ProcessRecord(id, buffer, length) > 0)
                     {
                         writer.WriteLine(BAG.OutputString);
                     }
                 }
+				catch( EndOfStreamException )
+				{
+					break;
+				}
 				catch( System.Exception )
 				{
+					Cancelled = BytesRead < TotalBytes;
 					break;
 				}
 
@@ -91,14 +106,9 @@ namespace ChameleonBAG
 			if( ShuttingDown )
 				Cancelled = true;
 
-			// tell UI we're done
-			Completed = true;
-
 			// close handles
 			try
 			{
-				// Completed is already set, so the UI may see completion before the files are
-				// closed.
 				reader.Close();
 				writer.Close();
                 input.Close();
@@ -106,14 +116,20 @@ namespace ChameleonBAG
             }
 			catch( System.Exception )
 			{
+				Cancelled = true;
 			}
+
+			// tell UI we're done
+			Completed = true;
 		}
 
 		public ushort GetPercentComplete()
 		{
-            // Integer math truncates, e.g. 512 of 2048 bytes gives 25. An empty input file divides
-            // by zero.
-            return ( (ushort)( BytesRead*100/input.Length ) );
+            // Integer math truncates, e.g. 512 of 2048 bytes gives 25. An empty input file, or one
+            // whose size the worker has not read yet, gives 0.
+            if( TotalBytes == 0 )
+                return 0;
+            return ( (ushort)( BytesRead*100/TotalBytes ) );
         }
 
         public bool Complete()
