@@ -113,6 +113,9 @@ namespace ChameleonBAG
 		/// <param name="e"></param>
 		private void btnConvert_Click(object sender, EventArgs e)
 		{
+			// A run still going keeps the output file; CANCEL stops it first.
+			if (Converting)
+				return;
 			pbpProgress.Value = 0;						
 			// The delimiter and key are copied from the form at click time, so changing the
 			// controls afterwards does not affect this run.

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using ChameleonBAG;
 using Xunit;
 
@@ -85,6 +86,11 @@ public class ConversionTests
     static Thread Run(Process p)
     {
         p.Start();
+        return Worker(p);
+    }
+
+    static Thread Worker(Process p)
+    {
         return (Thread)typeof(Process).GetField("t", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
     }
 
@@ -96,7 +102,24 @@ public class ConversionTests
         Run(p).Join();
         Assert.True(p.Complete());
         Assert.False(p.Abend());
+        Assert.Equal(records.Length > 0 ? 100 : 0, p.GetPercentComplete());
         return File.ReadAllLines(output);
+    }
+
+    // A capture of many beacons, long enough to be still converting after Start returns.
+    static string Beacons()
+    {
+        byte[] packet = Rec(17, Beacon(0x0080, 0, Ssid("office")));
+        string input = Path.GetTempFileName();
+        File.WriteAllBytes(input, Enumerable.Repeat(packet, 100000).SelectMany(r => r).ToArray());
+        return input;
+    }
+
+    static byte[] FlagsZero(byte[] payload)
+    {
+        byte[] b = (byte[])payload.Clone();
+        b[5] = 0;
+        return b;
     }
 
     [Fact]
@@ -142,7 +165,7 @@ public class ConversionTests
         byte[] probe = MacHeader(0x0040, 0).Concat(new byte[] { 0, 4 }).Concat(Encoding.ASCII.GetBytes("home")).ToArray();
         byte[] noise = Le(-1520).Concat(BitConverter.GetBytes(100u)).ToArray();
         string[] rows = Convert(BAG.SK_HEADER | BAG.SK_PACKET, ";",
-            Rec(4, BitConverter.GetBytes(12185u)), Rec(17, beacon), Rec(21, noise), Rec(17, beacon), Rec(17, probe));
+            Rec(4, BitConverter.GetBytes(12185u)), Rec(17, beacon), Rec(17, FlagsZero(probe)), Rec(21, noise), Rec(17, beacon), Rec(17, probe));
         Assert.Equal(new[] {
             "\"MAC Address\";\"Channel\";\"SSID\";\"Manufacturer\";\"RSSI (dBm)\";\"SNR (dBm)\";\"Privacy\";\"Ap\"",
             "00-1B-63-01-02-03;6;\"office\";\"" + Apple + "\";-60;\"N/A\";True;True",
@@ -153,9 +176,10 @@ public class ConversionTests
     [Fact]
     public void SingleMacRowFollowsTheGpsColumns()
     {
+        BAG.ThisMAC = new PacketData();
         string[] rows = Convert(BAG.SK_SINGLE | BAG.SK_GPSDATE | BAG.SK_GPSTIME | BAG.SK_LATITUDE | BAG.SK_LONGITUDE, ",",
-            Rec(16, Gps()), Rec(18, SingleMacBeacon()));
-        Assert.Equal(new[] { "10/22/2018,01:01:01,45.00000,-90.00000,00-1B-63-01-02-03,11,\"lab\",\"" + Apple + "\",-60,True,False" }, rows);
+            Rec(16, Gps()), Rec(18, SingleMacBeacon()), Rec(18, FlagsZero(SingleMacBeacon())));
+        Assert.Equal(new[] { "10/22/2018,01:01:01,45.00000,-90.00000,00-1B-63-01-02-03,11,\"lab\",\"" + Apple + "\",-60,True,True" }, rows);
         Assert.Equal("CCMP", RSN.GroupCipherSuiteString);
         Assert.Equal(new[] { 0x116e, 11, 3 }, new int[] { HTData.CapabilitiesInfo, HTData.PrimaryChannel, HTData.SecondaryChannelOffset });
     }
@@ -180,9 +204,7 @@ public class ConversionTests
     [Fact]
     public void CancelledConversionEndsAbortedWithTheRowsSoFar()
     {
-        byte[] packet = Rec(17, Beacon(0x0080, 0, Ssid("office")));
-        string input = Path.GetTempFileName(), output = Path.GetTempFileName();
-        File.WriteAllBytes(input, Enumerable.Repeat(packet, 100000).SelectMany(r => r).ToArray());
+        string input = Beacons(), output = Path.GetTempFileName();
         var p = new Process(input, output) { SelectionKey = BAG.SK_PACKET };
         Thread t = Run(p);
         p.Cancel();
@@ -190,6 +212,32 @@ public class ConversionTests
         Assert.True(p.Complete());
         Assert.True(p.Abend());
         Assert.InRange(File.ReadAllLines(output).Length, 0, 99999);
+    }
+
+    [Fact]
+    public void EmptyCaptureCompletesWithNoRows()
+    {
+        Assert.Empty(Convert(BAG.SK_PACKET, "\t"));
+    }
+
+    [Fact]
+    public void ConvertPressedAgainWhileConvertingIsIgnored()
+    {
+        string output = Path.GetTempFileName();
+        using (var form = new Main())
+        {
+            form.Controls.Find("tbInFile", true)[0].Text = Beacons();
+            form.Controls.Find("tbOutFile", true)[0].Text = output;
+            ((CheckBox)form.Controls.Find("cbPacket", true)[0]).Checked = true;
+            MethodInfo click = typeof(Main).GetMethod("btnConvert_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo running = typeof(Main).GetField("p", BindingFlags.NonPublic | BindingFlags.Instance);
+            click.Invoke(form, new object[] { null, EventArgs.Empty });
+            var p = (Process)running.GetValue(form);
+            click.Invoke(form, new object[] { null, EventArgs.Empty });
+            Assert.Same(p, running.GetValue(form));
+            Worker(p).Join();
+        }
+        Assert.Equal(100000, File.ReadAllLines(output).Length);
     }
 
     [Fact]
