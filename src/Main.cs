@@ -122,7 +122,17 @@ namespace ChameleonBAG
 			p = new Process(tbInFile.Text,tbOutFile.Text);
 			p.Delimiter = GetDelimiter();
 			p.SelectionKey = MakeSelectionKey();
-			p.Start();
+			// Start opens both files, so a missing input or an output that can't be made is
+			// reported here and no run begins.
+			try
+			{
+				p.Start();
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				return;
+			}
 			Converting = true;
 		}
 
