@@ -37,7 +37,7 @@ namespace ChameleonBAG
 		private RadioButton rbSpace;
 		private RadioButton rbComma;
 		private RadioButton rbTab;
-		private GroupBox groupBox1;
+		private GroupBox gbConversion;
 		private Label label4;
 		private Label label3;
         private GroupBox gbFields;
@@ -50,7 +50,7 @@ namespace ChameleonBAG
         private CheckBox cbLatitude;
         private CheckBox cbGPSTime;
         private CheckBox cbGPSDate;
-        private Button button1;
+        private Button btnCancel;
         private CheckBox cbSingle;
         private CheckBox cbPacket;
         private CheckBox cbHeader;
@@ -140,7 +140,7 @@ namespace ChameleonBAG
 		/// Handles the CANCEL button: stops a running conversion, which the timer then reports
 		/// as aborted.
 		/// </summary>
-		private void button1_Click(object sender, EventArgs e)
+		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			if (Converting)
 				p.Cancel();
@@ -179,9 +179,7 @@ namespace ChameleonBAG
 				}
 				else
 				{
-					ushort progress;
-					progress = p.GetPercentComplete();
-					pbpProgress.Value = progress;
+					pbpProgress.Value = p.GetPercentComplete();
 					tbBytesRead.Text = p.BytesRead.ToString();
 					tbTotalBytes.Text = p.TotalBytes.ToString();
 				}
@@ -198,23 +196,21 @@ namespace ChameleonBAG
 		/// <returns></returns>
 		private uint MakeSelectionKey()
 		{
-			// Each box adds its own power of two, so the sum equals a bitwise OR. For example,
-			// Header + Spectrum + GPS Date gives 1 + 2 + 268435456 = 268435459.
+			// Each box adds its own bit, so the sum equals a bitwise OR.
 			uint k=0;
-			if (cbHeader.Checked) k+=1;
-			if (cbRefLvl.Checked) k+=16384;
-			if (cbResBW.Checked) k+=8192;
+			if (cbHeader.Checked) k+=BAG.SK_HEADER;
+			if (cbRefLvl.Checked) k+=BAG.SK_REFLEVEL;
+			if (cbResBW.Checked) k+=BAG.SK_RESBW;
 
-			if (cbGPSDate.Checked) k+=268435456;
-			if (cbGPSTime.Checked) k+=536870912;
-			if (cbLatitude.Checked) k+=1073741824;
-			// 2147483648 is bit 31, which fits only because k is unsigned.
-			if (cbLongitude.Checked) k+=2147483648;
+			if (cbGPSDate.Checked) k+=BAG.SK_GPSDATE;
+			if (cbGPSTime.Checked) k+=BAG.SK_GPSTIME;
+			if (cbLatitude.Checked) k+=BAG.SK_LATITUDE;
+			if (cbLongitude.Checked) k+=BAG.SK_LONGITUDE;
 
-			if (cbSpectrum.Checked) k+=2;
-			if (cbPacket.Checked) k+=4;
-			if (cbSingle.Checked) k+=8;
-            if (cbSingleMultipath.Checked) k += 16;
+			if (cbSpectrum.Checked) k+=BAG.SK_SPECTRUM;
+			if (cbPacket.Checked) k+=BAG.SK_PACKET;
+			if (cbSingle.Checked) k+=BAG.SK_SINGLE;
+            if (cbSingleMultipath.Checked) k += BAG.SK_SINGLE_MP;
 
 			return k;
 		}
@@ -272,10 +268,10 @@ namespace ChameleonBAG
             this.rbSpace = new System.Windows.Forms.RadioButton();
             this.rbComma = new System.Windows.Forms.RadioButton();
             this.rbTab = new System.Windows.Forms.RadioButton();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.gbConversion = new System.Windows.Forms.GroupBox();
             this.tbTotalBytes = new System.Windows.Forms.TextBox();
             this.tbBytesRead = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.pbpProgress = new ChameleonBAG.ProgressBarPlus();
             this.btnConvert = new System.Windows.Forms.Button();
             this.label4 = new System.Windows.Forms.Label();
@@ -294,7 +290,7 @@ namespace ChameleonBAG
             this.cbResBW = new System.Windows.Forms.CheckBox();
             this.cbHeader = new System.Windows.Forms.CheckBox();
             this.gbDelimiter.SuspendLayout();
-            this.groupBox1.SuspendLayout();
+            this.gbConversion.SuspendLayout();
             this.gbFields.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -422,22 +418,22 @@ namespace ChameleonBAG
             this.rbTab.Text = "Tab\r\n";
             this.rbTab.UseVisualStyleBackColor = true;
             // 
-            // groupBox1
+            // gbConversion
             // 
-            this.groupBox1.Controls.Add(this.tbTotalBytes);
-            this.groupBox1.Controls.Add(this.tbBytesRead);
-            this.groupBox1.Controls.Add(this.button1);
-            this.groupBox1.Controls.Add(this.pbpProgress);
-            this.groupBox1.Controls.Add(this.btnConvert);
-            this.groupBox1.Controls.Add(this.label4);
-            this.groupBox1.Controls.Add(this.label3);
-            this.groupBox1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.groupBox1.Location = new System.Drawing.Point(15, 273);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(441, 182);
-            this.groupBox1.TabIndex = 10;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "Conversion Data";
+            this.gbConversion.Controls.Add(this.tbTotalBytes);
+            this.gbConversion.Controls.Add(this.tbBytesRead);
+            this.gbConversion.Controls.Add(this.btnCancel);
+            this.gbConversion.Controls.Add(this.pbpProgress);
+            this.gbConversion.Controls.Add(this.btnConvert);
+            this.gbConversion.Controls.Add(this.label4);
+            this.gbConversion.Controls.Add(this.label3);
+            this.gbConversion.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.gbConversion.Location = new System.Drawing.Point(15, 273);
+            this.gbConversion.Name = "gbConversion";
+            this.gbConversion.Size = new System.Drawing.Size(441, 182);
+            this.gbConversion.TabIndex = 10;
+            this.gbConversion.TabStop = false;
+            this.gbConversion.Text = "Conversion Data";
             // 
             // tbTotalBytes
             // 
@@ -457,15 +453,15 @@ namespace ChameleonBAG
             this.tbBytesRead.Text = "0";
             this.tbBytesRead.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
-            // button1
+            // btnCancel
             // 
-            this.button1.Location = new System.Drawing.Point(99, 150);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 26);
-            this.button1.TabIndex = 14;
-            this.button1.Text = "CANCEL";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnCancel.Location = new System.Drawing.Point(99, 150);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 26);
+            this.btnCancel.TabIndex = 14;
+            this.btnCancel.Text = "CANCEL";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // pbpProgress
             // 
@@ -655,7 +651,7 @@ namespace ChameleonBAG
             this.ClientSize = new System.Drawing.Size(785, 461);
             this.Controls.Add(this.cbHeader);
             this.Controls.Add(this.gbFields);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.gbConversion);
             this.Controls.Add(this.gbDelimiter);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
@@ -669,8 +665,8 @@ namespace ChameleonBAG
             this.Text = "Chameleon (YellowJacket BAG Edition) 1.20";
             this.gbDelimiter.ResumeLayout(false);
             this.gbDelimiter.PerformLayout();
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
+            this.gbConversion.ResumeLayout(false);
+            this.gbConversion.PerformLayout();
             this.gbFields.ResumeLayout(false);
             this.gbFields.PerformLayout();
             this.ResumeLayout(false);
