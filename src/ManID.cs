@@ -30,31 +30,29 @@ namespace ChameleonBAG
             Stream dbfile = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ChameleonBAG.oui.manid");
 
             bool match = false;
-            long HighIndex = 1;
-            // Despite the names, LowIndex is the upper bound and HighIndex the lower bound of the
-            // search range.
-            long LowIndex = dbfile.Length / 52;
+            long LowIndex = 1;
+            long HighIndex = dbfile.Length / 52;
             long search;
             uint testkey;
 
 
             do
             {
-                search = (HighIndex + LowIndex) / 2;
+                search = (LowIndex + HighIndex) / 2;
                 dbfile.Seek((search - 1) * 52, System.IO.SeekOrigin.Begin);
                 dbfile.Read(scratchpad, 0, 50);
                 testkey = GetKey(scratchpad);
                 if (target < testkey)
-                    LowIndex = search - 1;
+                    HighIndex = search - 1;
                 else if (target > testkey)
-                    HighIndex = search + 1;
+                    LowIndex = search + 1;
                 else
                 {
                     match = true;
                     lookup = GetData(scratchpad);
                 }
 
-            } while (match == false && LowIndex >= HighIndex);
+            } while (match == false && HighIndex >= LowIndex);
             dbfile.Close();
 
 
