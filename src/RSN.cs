@@ -112,13 +112,12 @@ namespace ChameleonBAG
                 _GroupCipherSuite = value;
                 // The low three bytes hold the OUI as read little-endian; 0xac0f00 is the value
                 // compared against for the standard suites.
-                uint value2 = _GroupCipherSuite & 0xffffff;
-                if (value2 == 0xac0f00)
+                uint oui = _GroupCipherSuite & 0xffffff;
+                if (oui == 0xac0f00)
                 {
                     // Divides by 0xffffff rather than shifting by 24, which gives the top byte for
                     // these values. For example 0x04ac0f00 / 0xffffff = 4, which is CCMP.
-                    uint value3 = _GroupCipherSuite / 0xffffff;
-                    GetSuite(value3);
+                    GetSuite(_GroupCipherSuite / 0xffffff);
                     GroupCipherSuiteString = GetSuiteString;
                 }
                 else
@@ -144,12 +143,11 @@ namespace ChameleonBAG
             for (ushort i = 0; i < Math.Min(PairwiseCipherSuiteCount, (ushort)8); i++)
             {
                 // Same OUI test and suite-type extraction as GroupCipherSuite.
-                uint value = PairwiseCipherSuiteList[i] & 0xffffff;
+                uint oui = PairwiseCipherSuiteList[i] & 0xffffff;
                 PairwiseCipherSuiteStrings[i] = "";
-                if (value == 0xac0f00)
+                if (oui == 0xac0f00)
                 {
-                    uint value0 = PairwiseCipherSuiteList[i] / 0xffffff;
-                    GetSuite(value0);
+                    GetSuite(PairwiseCipherSuiteList[i] / 0xffffff);
                     PairwiseCipherSuiteStrings[i] = GetSuiteString;
                 }
                 else
@@ -166,14 +164,13 @@ namespace ChameleonBAG
             for (ushort i = 0; i < Math.Min(AKMSuiteCount, (ushort)8); i++)
             {
 
-                uint value = AKMSuiteList[i] & 0xffffff;
+                uint oui = AKMSuiteList[i] & 0xffffff;
                 AKMSuiteStrings[i] = "";
-                if (value == 0xac0f00)
+                if (oui == 0xac0f00)
                 {
                     // AKM types use their own table, so 1 and 2 mean different things here than
                     // they do for cipher suites.
-                    uint value1 = AKMSuiteList[i] / 0xffffff;
-                    GetAKMSuite(value1);
+                    GetAKMSuite(AKMSuiteList[i] / 0xffffff);
                     AKMSuiteStrings[i] = GetSuiteString;
                 }
                 else
