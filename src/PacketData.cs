@@ -37,11 +37,11 @@ namespace ChameleonBAG
 			{
 				fc = value;
 				packet_type = PT_OTHER;
-				int type	= ( fc &  12 ) / 4;
-				int subtype = ( fc & 240 ) / 16;
-				if( type == 0 )
+				int type_part	 = ( fc &  12 ) / 4;
+				int subtype_part = ( fc & 240 ) / 16;
+				if( type_part == 0 )
 				{
-					switch( subtype )
+					switch( subtype_part )
 					{
 						case 4:	// Probe request
 							packet_type = PT_MGMT_PROBE_REQUEST;

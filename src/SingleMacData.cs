@@ -28,7 +28,7 @@ namespace ChameleonBAG
 		public ushort control_flags;
 		public byte[] mac = new byte[6];
 		public ushort packet_length;
-		public int packet_type = -1;
+		public int packet_type = PT_OTHER;
 		public bool ess;	//is it an AP?
 		public bool ibss;	//created by ad-hoc network card (STA->STA)
 		public ushort fc;	//frame control header
