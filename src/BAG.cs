@@ -277,14 +277,13 @@ namespace ChameleonBAG
 		{
 			// The first four bytes hold the tuned frequency in steps; the record must have at
 			// least four bytes.
-			uint t = System.BitConverter.ToUInt32( data, 0 );
-			CurrentChannel = StepToChannel(t);
+			CurrentChannel = StepToChannel( System.BitConverter.ToUInt32( data, 0 ) );
 		}
 
-		public static string bbs = "";
 		/// <summary>
-		/// bbs is written by StorePacketData as a hex dump of the last packet record.
+		/// Written by StorePacketData as a hex dump of the last packet record.
 		/// </summary>
+		public static string PacketHex = "";
 		private static short StoreSpectrumData( byte[] data, uint length )
 		{
 			SpecData.Load( data, length );
@@ -538,7 +537,7 @@ namespace ChameleonBAG
 				int MpCount;
 				// Component count depends on demodulation: type 1 (OFDM) has 252 components,
 				// otherwise 80, the same split StoreSingleMacData uses when reading them.
-				if( SingleMAC.type == 1 )
+				if( SingleMAC.type == PacketData.DEMOD_TYPE_OFDM )
 					MpCount = 252;
 				else
 					MpCount = 80;
@@ -553,7 +552,7 @@ namespace ChameleonBAG
 				int j;
 				for( j=0; j<MpCount; j++ )
 				{
-					double v = (double)(SingleMAC.Mp[j].MagSq) / Sum;
+					double v = SingleMAC.Mp[j].MagSq / Sum;
 					v *= 100;
 					str += v.ToString( "F02" );
 					if( j != MpCount - 1 )
@@ -570,7 +569,7 @@ namespace ChameleonBAG
 			ThisMAC.channel = 0;
 			ThisMAC.Ap = false;
 
-			bbs = BitConverter.ToString(data, 0, (int)length);
+			PacketHex = BitConverter.ToString(data, 0, (int)length);
 			// A zero flags byte rejects the record before any field is parsed, leaving strSSID,
 			// channel and Ap reset but the other fields from the previous packet.
 			ThisMAC.flags = data[5];
@@ -642,7 +641,7 @@ namespace ChameleonBAG
 								Encoding encoding = new ASCIIEncoding();
 								if( il > 0 )
 								{
-									ThisMAC.strSSID = encoding.GetString(data, offset, (int)il);
+									ThisMAC.strSSID = encoding.GetString(data, offset, il);
 								}
 								break;
 							case IE_DS:		// Direct Sequence
@@ -662,7 +661,7 @@ namespace ChameleonBAG
 					offset++;
 					if( il > 0 )
 					{
-						ThisMAC.strSSID = encoding2.GetString(data, offset, (int)il);
+						ThisMAC.strSSID = encoding2.GetString(data, offset, il);
 					}
 					offset += il;
 					break;
@@ -745,7 +744,7 @@ namespace ChameleonBAG
 										Encoding encoding = new ASCIIEncoding();
 										if( il > 0 )
 										{
-											SingleMAC.strSSID = encoding.GetString(data, offset, (int)il);
+											SingleMAC.strSSID = encoding.GetString(data, offset, il);
 										}
 										break;
 									case IE_DS:		// Direct Sequence
@@ -784,7 +783,7 @@ namespace ChameleonBAG
 						{
 							if( il > 0 )
 							{
-								SingleMAC.strSSID = encoding2.GetString(data, offset, (int)il);
+								SingleMAC.strSSID = encoding2.GetString(data, offset, il);
 							}
 							offset += il;
 						}
