@@ -2,21 +2,21 @@ using System;
 
 namespace ChameleonBAG
 {
+    /// <summary>
+    /// Data contained in an OGP packet.
+    /// 
+    /// The methods and functions contained here are indended to either save, restore, and
+    /// calculate information.  
+    /// 
+    /// When this class is first instantiated, the Milliseconds variable is unknown, and 
+    /// we can use this to set the Year, Month, and Date fields to something invalid.
+    /// 
+    /// When this class loads, it will set the fields based on this class and are intended
+    /// to be accessed when they are greater than zero.
+    /// 
+    /// </summary>
     public class GPSData
     {
-        /// <summary>
-        /// Data contained in an OGP packet.
-        /// 
-        /// The methods and functions contained here are indended to either save, restore, and
-        /// calculate information.  
-        /// 
-        /// When this class is first instantiated, the Milliseconds variable is unknown, and 
-        /// we can use this to set the Year, Month, and Date fields to something invalid.
-        /// 
-        /// When this class loads, it will set the fields based on this class and are intended
-        /// to be accessed when they are greater than zero.
-        /// 
-        /// </summary>
         public byte LatitudeSign;
         public uint Latitude;
         public double LatDegrees;
@@ -59,7 +59,7 @@ namespace ChameleonBAG
         public double SubWeekSeconds;
 
         /// <summary>
-        /// Instantiate an OGPData Object based on an existing one,
+        /// Instantiate a GPSData Object based on an existing one,
         /// used by the file writing function to copy without a reference.
         /// </summary>
         /// 
@@ -91,13 +91,13 @@ namespace ChameleonBAG
 
                 // Scales a 31-bit fraction to 90 degrees, e.g. 2^30 gives 45.0. LatitudeSign is
                 // not applied here.
-                LatDegrees = (double)((Latitude) * 90.0) / Math.Pow(2.0f, 31.0f);
+                LatDegrees = Latitude * 90.0 / Math.Pow(2.0, 31.0);
 
 
                 Longitude = FlipInt32(data, offset);
                 offset += 4;
                 // Signed fraction of 180 degrees, e.g. -2^30 gives -90.0.
-                LonDegrees = ((double)((Longitude) / (Math.Pow(2.0f,31.0f)))) * 180.0f;
+                LonDegrees = Longitude / Math.Pow(2.0, 31.0) * 180.0;
 
 
                 AltitudeDirection = data[offset];

@@ -18,9 +18,8 @@ namespace ChameleonBAG
 
         public static void ToBytes(uint src, ref byte[] dest, short offset)
         {
-            byte[] temp = new byte[4];
-            // Host byte order; the preallocated array is replaced by GetBytes.
-            temp = BitConverter.GetBytes(src);
+            // Host byte order.
+            byte[] temp = BitConverter.GetBytes(src);
             System.Buffer.BlockCopy(temp, 0, dest, offset, sizeof(uint));
         }
 
@@ -33,16 +32,14 @@ namespace ChameleonBAG
         /// <param name="offset">Position in dest to write to</param>
         public static void ToBytes( ushort src, ref byte[] dest, short offset)
         {
-            byte[] temp = new byte[sizeof(ushort)];
-            temp = BitConverter.GetBytes(src);
+            byte[] temp = BitConverter.GetBytes(src);
             System.Buffer.BlockCopy(temp, 0, dest, offset, sizeof(ushort));
         }
 
 
         public static void ToBytes(short src, ref byte[] dest, short offset)
         {
-            byte[] temp = new byte[sizeof(short)];
-            temp = BitConverter.GetBytes(src);
+            byte[] temp = BitConverter.GetBytes(src);
             System.Buffer.BlockCopy(temp, 0, dest, offset, sizeof(short));
         }
 
